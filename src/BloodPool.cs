@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// The pool of blood that a dead zombie leaves on the ground.
+/// </summary>
+public class BloodPool : MonoBehaviour {
+}
