@@ -9,7 +9,7 @@ using Xunit;
 
 // Each test plays from a fresh PlayerPrefs store on the play screen that the start composes, driven by its typed
 // commands.
-public class GameTests {
+public class GameTests : IDisposable {
 	readonly StringWriter output = new StringWriter();
 	int heroLane = 1;
 
@@ -21,6 +21,8 @@ public class GameTests {
 		Billing.answerPaid = false;
 		Config.currLevel = 1;
 	}
+
+	public void Dispose() { File.Delete(Environment.GetEnvironmentVariable("PLAYERPREFS_FILE")); }
 
 	static void Do(params string[] commands) {
 		foreach (string command in commands) Program.Execute(command);
