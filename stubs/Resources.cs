@@ -63,12 +63,16 @@ namespace UnityEngine {
 					continue;
 				}
 				GameObject holder = Find(component.transform, field.Name) ?? Build(field.Name, none, component.transform, made);
-				Component held = field.FieldType == typeof(GameObject) ? null : holder.GetComponent(field.FieldType);
-				if (field.FieldType != typeof(GameObject) && held is null) {
+				if (field.FieldType == typeof(GameObject)) {
+					field.SetValue(component, holder);
+					continue;
+				}
+				Component held = holder.GetComponent(field.FieldType);
+				if (held is null) {
 					held = holder.Attach(field.FieldType);
 					made.Add((held, none));
 				}
-				field.SetValue(component, (object)held ?? holder);
+				field.SetValue(component, held);
 			}
 		}
 
