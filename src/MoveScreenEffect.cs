@@ -73,6 +73,14 @@ public class MoveScreenEffect : MonoBehaviour {
 	/// records.
 	/// </summary>
 	void OnEnable(){
+		// Items first go back to the resting spots an earlier enable recorded, so a screen shown
+		// again after its exit or mid-entry does not record where they stopped.
+		for(int i=0; i<listPositionDown.Count ; i++){ ListObjectMoveDown[i].transform.localPosition = listPositionDown[i]; }
+		for(int i=0; i<listPositionUp.Count ; i++){ ListObjectMoveUp[i].transform.localPosition = listPositionUp[i]; }
+		for(int i=0; i<listPositionLeftTop.Count ; i++){ ListObjectMoveLeftTop[i].transform.localPosition = listPositionLeftTop[i]; }
+		for(int i=0; i<listPositionLeftBottom.Count ; i++){ ListObjectMoveLeftBottom[i].transform.localPosition = listPositionLeftBottom[i]; }
+		for(int i=0; i<listPositionRightTop.Count ; i++){ ListObjectMoveRightTop[i].transform.localPosition = listPositionRightTop[i]; }
+		for(int i=0; i<listPositionRightBottom.Count ; i++){ ListObjectMoveRightBottom[i].transform.localPosition = listPositionRightBottom[i]; }
 		setFirstPosition();
 		
 		// max is the largest count over the six lists. In move(), only lists holding an index
@@ -327,10 +335,6 @@ public class MoveScreenEffect : MonoBehaviour {
 					iTween.MoveTo(ListObjectMoveDown[i],
 					iTween.Hash("y",rangeMoveY, "time",timeRun , "delay",(maxDown-i+1)*delay, "islocal",true , "oncomplete", "setFinish", "oncompletetarget", gameObject , "easeType", iTween.EaseType.easeOutCubic));
 					}else{
-					if((ListObjectMoveDown[i].activeSelf)){
-					}else{
-						StartCoroutine(callSetfinish(timeRun+(maxDown-i+1)*delay));
-					}
 					iTween.MoveTo(ListObjectMoveDown[i],
 					iTween.Hash("y",rangeMoveY, "time",timeRun , "delay",(maxDown-i+1)*delay, "islocal",true , "easeType", iTween.EaseType.easeOutCubic));
 				}
@@ -460,6 +464,7 @@ public class MoveScreenEffect : MonoBehaviour {
 	/// </summary>
 	private int findMaxTimePlay(){
 		int result = 0;
+		timePlay = 0;
 		if(ListObjectMoveDown != null && ListObjectMoveDown.Count>0){ 
 			int maxDown = ListObjectMoveDown.Count;
 			for(int i=(ListObjectMoveDown.Count-1); i>= 0  ; i--){

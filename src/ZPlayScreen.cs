@@ -261,6 +261,13 @@ public class ZPLayScreen : MonoBehaviour {
 	public void MoveToLine(int line) {
 		float lineY = linesY[line];
 		
+		if (indexHeroWeapon == 1)
+		{
+			lineY += 10;
+		}
+		
+		isTouchMove = false;
+		
 		heroWeapon.SetMove();
 		
 		// After the 0.5 s move, MoveToLineComplete runs on this object and puts the weapon back in

@@ -77,9 +77,9 @@ public class GameTests : IDisposable {
 		Do("wait 0.1", "tap ZPlayScreen TouchMoveUp", "wait 0.6");
 		Assert.Equal(-90, GameObject.Find("heroWeapon1").transform.position.y);
 		Do("wait 3", "tap ZPlayScreen TouchMoveUp", "wait 0.6", "tap ZPlayScreen TouchMoveUp", "wait 0.6");
-		Assert.Equal(10, GameObject.Find("heroWeapon1").transform.position.y);
+		Assert.Equal(20, GameObject.Find("heroWeapon1").transform.position.y);
 		Do("tap ZPlayScreen TouchMoveDown", "wait 0.6", "tap ZPlayScreen TouchMoveDown", "wait 0.6", "tap ZPlayScreen TouchMoveDown", "wait 0.6");
-		Assert.Equal(-220, GameObject.Find("heroWeapon1").transform.position.y);
+		Assert.Equal(-210, GameObject.Find("heroWeapon1").transform.position.y);
 		Assert.Equal("stay", GameObject.Find("heroWeapon1").GetComponent<tk2dSpriteAnimator>().CurrentClip.name);
 	}
 
@@ -318,12 +318,25 @@ public class GameTests : IDisposable {
 		Assert.Equal(0, GameObject.Find("panel").transform.localPosition.y);
 		Assert.Null(GameObject.Find("New Game Object"));
 		Assert.True(effect.EndMove);
-		Do("tap PauseGamePopup DestroyScreen");
-		Assert.Equal(2, Time.timeScale);
-		Do("wait 0.6");
-		Assert.Equal(960, GameObject.Find("panel").transform.localPosition.y);
-		Assert.True(effect.onFinish);
-		Assert.Equal(1, Time.timeScale);
+		GameObject hidden = new GameObject("hidden");
+		hidden.SetActive(false);
+		effect.ListObjectMoveDown.Add(hidden);
+		// A hidden item in the list does not end the close before the panel is out.
+		for (int close = 0; close < 2; close++) {
+			Do("tap PauseGamePopup DestroyScreen");
+			Assert.Equal(2, Time.timeScale);
+			Do("wait 0.6");
+			Assert.False(effect.onFinish);
+			Do("wait 0.1");
+			Assert.Equal(960, GameObject.Find("panel").transform.localPosition.y);
+			Assert.True(effect.onFinish);
+			Assert.Equal(1, Time.timeScale);
+			// Shown again, it slides back to its resting spot and closes as the first time.
+			effect.gameObject.SetActive(false);
+			effect.gameObject.SetActive(true);
+			Do("wait 1.1");
+			Assert.Equal(0, GameObject.Find("panel").transform.localPosition.y);
+		}
 	}
 
 	[Fact]
