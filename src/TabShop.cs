@@ -99,10 +99,10 @@ public class TabShop : MonoBehaviour {
 	
 	public void InitShop()
 	{
-		int num = Config.GetMaxWeapon();
+		int maxWeapon = Config.GetMaxWeapon();
 		
 		// Buy entries for owned weapons are hidden: owning up to weapon 3 hides entries 0 and 1.
-		for (int i = 0; i < num-1; i++)
+		for (int i = 0; i < maxWeapon-1; i++)
 		{
 			listObjectBuys[i].gameObject.SetActive(false);
 		}
