@@ -495,7 +495,6 @@ public class MoveScreenEffect : MonoBehaviour {
 			}  
 		}
 		if(ListObjectMoveLeftBottom != null && ListObjectMoveLeftBottom.Count>0){ 
-			int maxLB = ListObjectMoveLeftBottom.Count;
 			for(int i=(ListObjectMoveLeftBottom.Count-1); i>= 0  ; i--){
 				// Matches the undelayed exit tweens of this list, so only timeRun counts.
 				if(timeRun>timePlay){
@@ -514,7 +513,6 @@ public class MoveScreenEffect : MonoBehaviour {
 			}  
 		}
 		if(ListObjectMoveRightBottom != null && ListObjectMoveRightBottom.Count>0){ 
-			int maxRB = ListObjectMoveRightBottom.Count;
 			for(int i=(ListObjectMoveRightBottom.Count-1); i>= 0  ; i--){
 				if(timeRun>timePlay){
 					timePlay = timeRun;

@@ -113,7 +113,7 @@ public class ZPLayScreen : MonoBehaviour {
 	// bắt đầu vào việc sẽ tạo 1 cái mặt đồng hồ popup với số ngày hiện tại
 	public void StartInit()
 	{
-		StartGamePopup popup = Instantiate(Resources.Load("StartGamePopup", typeof(StartGamePopup))) as StartGamePopup;
+		Instantiate(Resources.Load("StartGamePopup", typeof(StartGamePopup)));
 	
 	}
 	
@@ -376,7 +376,7 @@ public class ZPLayScreen : MonoBehaviour {
 		if (Config.gameStatus != 5)
 		{
 			Config.gameStatus = 5;
-			PauseGamePopup pauseGamePopup = Instantiate(Resources.Load("PauseGamePopup", typeof(PauseGamePopup))) as PauseGamePopup;
+			Instantiate(Resources.Load("PauseGamePopup", typeof(PauseGamePopup)));
 		}
 	}
 	
