@@ -315,14 +315,14 @@ public class MoveScreenEffect : MonoBehaviour {
 	void moveback(){
 		// Code 1 to 6 names the list whose exit runs longest. Only that list's index 0 gets the
 		// finish callback and sets timeScale to 2.
-		int max = findMaxTimePlay();
+		int longestList = findMaxTimePlay();
 		
 		if(ListObjectMoveDown != null && ListObjectMoveDown.Count>0){ 
 			int maxDown = ListObjectMoveDown.Count;
 			// Exit runs in reverse. Item i waits (count-i+1)*delay, so the last item leaves first.
 			// With count 3 and delay 0.1, index 2 waits 0.2 s and index 0 waits 0.4 s.
 			for(int i=(ListObjectMoveDown.Count-1); i>= 0  ; i--){
-				if(i==0 && max == 1){
+				if(i==0 && longestList == 1){
 					// WaitForSeconds and the tweens run on scaled time here, so doubling timeScale
 					// makes the whole exit play at double speed in real time.
 					Time.timeScale = 2;
@@ -343,7 +343,7 @@ public class MoveScreenEffect : MonoBehaviour {
 		if(ListObjectMoveUp != null && ListObjectMoveUp.Count>0){ 
 			int maxUp = ListObjectMoveUp.Count;
 			for(int i=(ListObjectMoveUp.Count-1); i>= 0  ; i--){
-				if(i==0 && max == 2){
+				if(i==0 && longestList == 2){
 					Time.timeScale = 2;
 					if((ListObjectMoveUp[i].activeSelf)){
 						iTween.MoveTo(ListObjectMoveUp[i],
@@ -362,7 +362,7 @@ public class MoveScreenEffect : MonoBehaviour {
 		if(ListObjectMoveLeftTop != null && ListObjectMoveLeftTop.Count>0){ 
 			int maxLT = ListObjectMoveLeftTop.Count;
 			for(int i=(ListObjectMoveLeftTop.Count-1); i>= 0  ; i--){
-				if(i==0 && max == 3){
+				if(i==0 && longestList == 3){
 					Time.timeScale = 2;
 					if((ListObjectMoveLeftTop[i].activeSelf)){
 					}else{
@@ -381,7 +381,7 @@ public class MoveScreenEffect : MonoBehaviour {
 		if(ListObjectMoveLeftBottom != null && ListObjectMoveLeftBottom.Count>0){ 
 			int maxLB = ListObjectMoveLeftBottom.Count;
 			for(int i=(ListObjectMoveLeftBottom.Count-1); i>= 0  ; i--){
-				if(i==0 && max == 4){
+				if(i==0 && longestList == 4){
 					Time.timeScale = 2;
 					if((ListObjectMoveLeftBottom[i].activeSelf)){
 						// Exit tweens in this list have no delay. findMaxTimePlay counts them as
@@ -402,7 +402,7 @@ public class MoveScreenEffect : MonoBehaviour {
 		if(ListObjectMoveRightTop != null && ListObjectMoveRightTop.Count>0){ 
 			int maxRT = ListObjectMoveRightTop.Count;
 			for(int i=(ListObjectMoveRightTop.Count-1); i>= 0  ; i--){
-				if(i==0 && max == 5){
+				if(i==0 && longestList == 5){
 					Time.timeScale = 2;
 					if((ListObjectMoveRightTop[i].activeSelf)){
 						iTween.MoveTo(ListObjectMoveRightTop[i],
@@ -421,7 +421,7 @@ public class MoveScreenEffect : MonoBehaviour {
 		if(ListObjectMoveRightBottom != null && ListObjectMoveRightBottom.Count>0){ 
 			int maxRB = ListObjectMoveRightBottom.Count;
 			for(int i=(ListObjectMoveRightBottom.Count-1); i>= 0  ; i--){
-				if(i==0 && max == 6){
+				if(i==0 && longestList == 6){
 					Time.timeScale = 2;
 					if((ListObjectMoveRightBottom[i].activeSelf)){
 						iTween.MoveTo(ListObjectMoveRightBottom[i],
